@@ -59,7 +59,7 @@ public class CameraManager : MonoBehaviour
             }
             else
             {
-                wantedPosition = target.TransformPoint(0, height, distance);
+                wantedPosition = target.TransformPoint(0, height, this.distance);
                 wantedPosition = RotateAroundPoint(wantedPosition, target.position, Quaternion.Euler(rotation));
             }
             if (!lookAtObject)
@@ -79,7 +79,7 @@ public class CameraManager : MonoBehaviour
                     }
                     else
                     {
-                        wantedPosition = target.TransformPoint(0, height, distance + target.GetComponent<Car>().frontLeft.rpm / 100);
+                        wantedPosition = target.TransformPoint(0, height, this.distance + target.GetComponent<Car>().frontLeft.rpm / 100);
                         wantedPosition = RotateAroundPoint(wantedPosition, target.position, Quaternion.Euler(rotation));
                     }
                     

@@ -79,9 +79,7 @@ public class ClickManager : MonoBehaviour {
 						touchClicked = true;
 					}
 					hoverObject = hit.collider.name;
-					// This sets touchStarted rather than touchPressed, so on touch devices
-					// ButtonHovered never returns true.
-					touchStarted = true;
+					touchPressed = true;
 				}
 			}
 		}

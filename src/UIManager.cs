@@ -191,14 +191,10 @@ public class UIManager : MonoBehaviour
 					
 				}
 				
-				// Shows the front arrow whenever the pedal is held, even when it is in reverse;
-				// the back arrow is never shown by this code.
-				if(referenceFront.activeSelf == false)
-				{
-					referenceFront.SetActive(true);
-					referenceBack.SetActive(false);
-					referenceIdle.SetActive(false);
-				}
+				// While the pedal is held the arrow shows its direction.
+				referenceFront.SetActive(ProjectReferences.InputManagerReference.forwardDirection);
+				referenceBack.SetActive(!ProjectReferences.InputManagerReference.forwardDirection);
+				referenceIdle.SetActive(false);
 			}
 			else
 			{	
@@ -235,6 +231,12 @@ public class UIManager : MonoBehaviour
 				prefabSetCameraPanel.transform.parent = ProjectReferences.MainCameraRef.transform;
 				prefabSetCameraPanel.transform.localPosition = new Vector3(0,0,1.2f);
 				prefabSetCameraPanel.transform.localEulerAngles = new Vector3(0, 180, 0);
+			}
+			
+			// The back camera button switches the chase camera to its reverse offsets and back.
+			if(ProjectReferences.ClickManagerRef.GetClickedObjName() == "HUD_SetBackCamera")
+			{
+				ProjectReferences.backCameraIsActive = !ProjectReferences.backCameraIsActive;
 			}
 	 
 	 		// activateMenu is false while the intro dialogue is up, so Escape or the menu button

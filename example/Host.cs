@@ -111,10 +111,12 @@ public static class Host
         }
     }
 
-    /// <summary>The live object of that name, active or not.</summary>
+    /// <summary>The live object of that name, active or not; "Parent/Child" for a name used more than once.</summary>
     public static GameObject Named(string name)
     {
-        GameObject obj = Engine.Objects.FirstOrDefault(o => o.name == name);
+        int slash = name.IndexOf('/');
+        GameObject obj = slash < 0 ? Engine.Objects.FirstOrDefault(o => o.name == name)
+            : Named(name.Substring(0, slash)).transform.FindChild(name.Substring(slash + 1))?.gameObject;
         if (obj == null)
         {
             throw new ArgumentException("no object " + name);

@@ -25,8 +25,9 @@ public static class Scene
         GameObject left = Obj("LeftSide", hud, -0.85f, 0.63f, 1.1f);
         Button("HUD_SteeringWheel", left, 0.4f, -0.9f, 0.4f, 0.4f);
         Obj("HUD_Avatar", left, 0.1f, -0.1f, 0).AddComponent<SpriteRenderer>();
-        Obj("CarDamage", left, 0.25f, -0.1f, 0).AddComponent<TextMesh>();
-        Obj("HUD_LifeBar", left, 0.25f, -0.15f, 0).AddComponent<MeshRenderer>();
+        // Health text and bar sit outside the HUD: EnableDialogue finds them while the HUD is off.
+        Obj("CarDamage", camera, -0.6f, 0.53f, 1.1f).AddComponent<TextMesh>();
+        Obj("HUD_LifeBar", camera, -0.6f, 0.48f, 1.1f).AddComponent<MeshRenderer>();
         GameObject right = Obj("RightSide", hud, 0.85f, 0.63f, 1.1f);
         Button("HUD_Menu", right, -0.1f, -0.1f, 0.1f, 0.1f);
         Button("HUD_SetCamera", right, -0.25f, -0.1f, 0.1f, 0.1f);
@@ -87,7 +88,7 @@ public static class Scene
         Resources.Register("Interfaces/LevelComplete", () => Obj("LevelComplete", null, 0, 0, 0));
         Resources.Register("Interfaces/Credits", () => Buttons(Root<CreditsManager>("Credits"), "Back"));
         Resources.Register("Interfaces/GameComplete", () => Buttons(Root<GameCompleteManager>("GameComplete"), "GameCompleteBG"));
-        Resources.Register("Interfaces/ExitConfirmation", () => Buttons(Root<ExitConfirmation>("ExitConfirmation"), "Menu_Back", "Menu_Buy"));
+        Resources.Register("Interfaces/ExitConfirmation", () => InFront(Buttons(Root<ExitConfirmation>("ExitConfirmation"), "Menu_Back", "Menu_Buy")));
         Resources.Register("Interfaces/Upgrades", () =>
         {
             GameObject root = Buttons(Root<UpgradesManager>("Upgrades"), "Coins_1", "Coins_2", "Coins_3");
@@ -98,14 +99,15 @@ public static class Scene
         {
             GameObject root = Buttons(Root<UpgradeConfirmation>("UpgradeConfirmation"), "Menu_Back", "Menu_Buy", "Menu_Shop");
             Obj("Menu_Info", root, 0, 0.3f, 0).AddComponent<TextMesh>();
-            return root;
+            return InFront(root);
         });
         Resources.Register("Interfaces/FacebookNotAvailable", () =>
         {
             GameObject root = Buttons(Root<FacebookNotAvailable>("FacebookNotAvailable"), "Menu_Back");
-            Buttons(Obj("FbAvailable", root, 0, 0, 0), "Menu_Buy", "drag", "scratch");
+            // A row below Menu_Back, so that Menu_Buy is not behind it.
+            Buttons(Obj("FbAvailable", root, 0, -0.15f, 0), "Menu_Buy", "drag", "scratch");
             Obj("Menu_Wait", Obj("FbNotAvailable", root, 0, 0, 0), 0, 0.3f, 0).AddComponent<TextMesh>();
-            return root;
+            return InFront(root);
         });
         Resources.Register("Levels/Level_1", Level);
         Resources.Register("Cars/Car_1", Car);
@@ -123,6 +125,7 @@ public static class Scene
         GameObject bay = Obj("ParkingBay", level, 0, 0, 30);
         bay.AddComponent<BoxCollider>();
         Obj("Graphic", bay, 0, 0, 0).AddComponent<MeshRenderer>();
+        bay.AddComponent<CheckParking>();
         for (int i = 0; i < 4; i++)
         {
             Obj("Edge_" + i, bay, 0, 0, 0).AddComponent<OnTriggerEventsHandler>();
@@ -205,6 +208,20 @@ public static class Scene
     {
         GameObject root = Obj(name, null, 0, 0, 0);
         root.AddComponent<T>();
+        return root;
+    }
+
+    /// <summary>
+    /// A pop-up's parts sit 0.05 nearer the camera than the screen under it (the root faces back, so
+    /// local +z is toward the camera), so that its buttons, not the screen's, take the clicks.
+    /// </summary>
+    static GameObject InFront(GameObject root)
+    {
+        for (int i = 0; i < root.transform.childCount; i++)
+        {
+            Transform part = root.transform.GetChild(i);
+            part.localPosition = new Vector3(part.localPosition.x, part.localPosition.y, 0.05f);
+        }
         return root;
     }
 

@@ -1,23 +1,23 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 /// <summary>
-/// Edge trigger of a parking bay: remembers the collider inside it.
+/// Edge trigger of a parking bay: remembers the colliders inside it.
 /// </summary>
 public class OnTriggerEventsHandler : MonoBehaviour {
 
-	private string result = string.Empty;
+	// Names of the colliders inside, so one leaving does not hide another still there.
+	private List<string> inside = new List<string>();
 
 	void OnTriggerEnter(Collider other){
-		result = other.name;
+		inside.Add(other.name);
 	}
 
 	void OnTriggerExit(Collider other){
-		if(other.name == result){
-			result = string.Empty;
-		}
+		inside.Remove(other.name);
 	}
 
 	public string GetResult(){
-		return result;
+		return inside.Count > 0 ? inside[inside.Count - 1] : string.Empty;
 	}
 }

@@ -7,7 +7,6 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float fieldOfView = 60;
-        public float nearClipPlane = 0.3f;
         public float aspect => (float)Screen.width / Screen.height;
         float TanHalf => (float)Math.Tan(fieldOfView * Mathf.Deg2Rad / 2);
 
@@ -87,7 +86,6 @@ namespace UnityEngine
     {
         public Vector3 center, size;
         public Bounds(Vector3 center, Vector3 size) { this.center = center; this.size = size; }
-        public Vector3 extents => size * 0.5f;
     }
 
     public struct Ray

@@ -29,10 +29,9 @@ namespace UnityEngine
             now += deltaTime;
             Time.deltaTime = deltaTime;
             Time.time = (float)now;
-            Time.frameCount++;
             foreach (MonoBehaviour b in behaviours.Where(b => !b.startDone && b.awakeDone && Live(b)).ToList())
                 if (!b.startDone && Live(b)) { b.startDone = true; Message(b, "Start"); }
-            foreach (string phase in new[] { "FixedUpdate", "Update", "LateUpdate" })
+            foreach (string phase in new[] { "FixedUpdate", "Update" })
                 foreach (MonoBehaviour b in behaviours.ToArray())
                     if (b.startDone && Live(b)) Message(b, phase);
             RunInvokes();
@@ -45,7 +44,7 @@ namespace UnityEngine
             foreach (GameObject g in objects) { g.isDead = true; foreach (Component c in g.components) c.isDead = true; }
             objects.Clear(); behaviours.Clear(); pending.Clear(); invokes.Clear(); built.Clear();
             building = 0; now = 0;
-            Time.time = 0; Time.frameCount = 0; Time.deltaTime = 0.02f;
+            Time.time = 0; Time.deltaTime = 0.02f;
             Resources.Clear(); PlayerPrefs.DeleteAll(); Input.Reset(); Random.Reset();
             Application.platform = RuntimePlatform.WindowsEditor; Application.quitRequested = false; Application.openedURL = null;
             Screen.width = 800; Screen.height = 600;
@@ -232,7 +231,6 @@ namespace UnityEngine
     {
         public static float deltaTime { get; internal set; } = 0.02f;
         public static float time { get; internal set; }
-        public static int frameCount { get; internal set; }
     }
 
     public static class Screen
@@ -258,9 +256,7 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276
+        Escape = 27, Space = 32, UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276
     }
 
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
@@ -269,8 +265,6 @@ namespace UnityEngine
     {
         public Vector2 position;
         public TouchPhase phase;
-        public int fingerId;
-        public Touch(Vector2 position, TouchPhase phase, int fingerId = 0) { this.position = position; this.phase = phase; this.fingerId = fingerId; }
     }
 
     // Held keys and buttons are set by the host; Down/Up compare with the previous frame.
@@ -283,13 +277,10 @@ namespace UnityEngine
         public static Vector3 mousePosition { get; set; }
         public static bool GetKey(KeyCode key) => keys.Contains(key);
         public static bool GetKeyDown(KeyCode key) => keys.Contains(key) && !prevKeys.Contains(key);
-        public static bool GetKeyUp(KeyCode key) => !keys.Contains(key) && prevKeys.Contains(key);
         public static bool GetButton(string name) => buttons.Contains(name);
-        public static bool GetButtonDown(string name) => buttons.Contains(name) && !prevButtons.Contains(name);
         public static bool GetButtonUp(string name) => !buttons.Contains(name) && prevButtons.Contains(name);
         public static int touchCount => touchList.Length;
         public static Touch GetTouch(int index) => touchList[index];
-        public static Touch[] touches => (Touch[])touchList.Clone();
 
         public static void SetKey(KeyCode key, bool down) { if (down) keys.Add(key); else keys.Remove(key); }
         public static void SetButton(string name, bool down) { if (down) buttons.Add(name); else buttons.Remove(name); }
@@ -309,9 +300,7 @@ namespace UnityEngine
     {
         static readonly Dictionary<string, object> values = new();
         public static bool HasKey(string key) => values.ContainsKey(key);
-        public static void DeleteKey(string key) => values.Remove(key);
         public static void DeleteAll() => values.Clear();
-        public static void Save() { }
         public static void SetInt(string key, int value) => values[key] = value;
         public static void SetFloat(string key, float value) => values[key] = value;
         public static void SetString(string key, string value) => values[key] = value;
@@ -323,8 +312,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Console.WriteLine(message == null ? "Null" : message.ToString());
-        public static void LogWarning(object message) => Log(message);
-        public static void LogError(object message) => Log(message);
         public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
         public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
     }

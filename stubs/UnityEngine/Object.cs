@@ -48,7 +48,6 @@ namespace UnityEngine
         public int layer;
 
         public GameObject(string name) : this(name, true) { }
-        public GameObject() : this("New Game Object", true) { }
         internal GameObject(string name, bool inScene)
         {
             this.name = name;
@@ -87,18 +86,18 @@ namespace UnityEngine
             return null;
         }
         public T[] GetComponents<T>() where T : Component => components.FindAll(c => c is T).ConvertAll(c => (T)c).ToArray();
-        public T[] GetComponentsInChildren<T>() where T : Component => GetComponentsInChildren<T>(false);
-        public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component
+        // Active objects only, this one included.
+        public T[] GetComponentsInChildren<T>() where T : Component
         {
             var list = new List<T>();
-            Collect(transform, list, includeInactive);
+            Collect(transform, list);
             return list.ToArray();
         }
-        static void Collect<T>(Transform t, List<T> list, bool inactive) where T : Component
+        static void Collect<T>(Transform t, List<T> list) where T : Component
         {
-            if (!inactive && !t.gameObject.activeInHierarchy) return;
+            if (!t.gameObject.activeInHierarchy) return;
             foreach (Component c in t.gameObject.components) if (c is T x) list.Add(x);
-            foreach (Transform ch in t.children) Collect(ch, list, inactive);
+            foreach (Transform ch in t.children) Collect(ch, list);
         }
 
         public Renderer renderer => GetComponent<Renderer>();
@@ -120,7 +119,6 @@ namespace UnityEngine
 
         public T GetComponent<T>() where T : Component => gameObject.GetComponent<T>();
         public T[] GetComponentsInChildren<T>() where T : Component => gameObject.GetComponentsInChildren<T>();
-        public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component => gameObject.GetComponentsInChildren<T>(includeInactive);
         public Renderer renderer => gameObject.renderer;
         public Collider collider => gameObject.collider;
         public Camera camera => gameObject.camera;

@@ -48,23 +48,11 @@ namespace UnityEngine
 
         public Vector3 up => rotation * Vector3.up;
         public Vector3 forward => rotation * Vector3.forward;
-        public Vector3 right => rotation * Vector3.right;
 
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
-        // A direct child by name (inactive ones too); "a/b" walks down.
-        public Transform FindChild(string name)
-        {
-            Transform t = this;
-            foreach (string part in name.Split('/'))
-            {
-                Transform next = null;
-                foreach (Transform c in t.children) if (c.name == part) { next = c; break; }
-                if (next == null) return null;
-                t = next;
-            }
-            return t;
-        }
+        // A direct child by name, inactive ones too.
+        public Transform FindChild(string name) => children.Find(c => c.name == name);
 
         // Local point -> world: scale, rotate, translate, then up the parents.
         public Vector3 TransformPoint(Vector3 p)
@@ -79,7 +67,6 @@ namespace UnityEngine
             return new Vector3(Div(q.x, localScale.x), Div(q.y, localScale.y), Div(q.z, localScale.z));
         }
 
-        public void LookAt(Transform target) => LookAt(target.position, Vector3.up);
         public void LookAt(Transform target, Vector3 worldUp) => LookAt(target.position, worldUp);
         public void LookAt(Vector3 worldPosition) => LookAt(worldPosition, Vector3.up);
         public void LookAt(Vector3 worldPosition, Vector3 worldUp)

@@ -40,6 +40,14 @@ public static class Scene
         Obj("FrontDirection", right, -0.35f, -0.5f, 0);
         Obj("BackDirection", right, -0.35f, -0.5f, 0);
         Obj("IdleDirection", right, -0.35f, -0.5f, 0);
+        // The HUD buttons swap their pictures as the pointer hovers and presses them.
+        foreach (string name in new[] { "HUD_Menu", "HUD_SetCamera", "HUD_SetBackCamera", "HUD_Brake" })
+        {
+            ChangeButtonState states = right.transform.FindChild(name).gameObject.AddComponent<ChangeButtonState>();
+            states.normalTexture = new Texture2D { name = name + "_Normal" };
+            states.hoverTexture = new Texture2D { name = name + "_Hover" };
+            states.clickTexture = new Texture2D { name = name + "_Click" };
+        }
 
         // Level intro: EnableDialogue places its sides at the screen's bottom corners.
         GameObject dialogue = Obj("DialogueHolder", camera, 0, 0, 1.1f);

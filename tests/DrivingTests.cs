@@ -173,10 +173,6 @@ public class DrivingTests : GameTest
     public void J15_TouchAndMouseGiveClickHoverAndPressForOneFrame()
     {
         LoadLevelWithHud();
-        ChangeButtonState button = Named("HUD_Brake").AddComponent<ChangeButtonState>();
-        button.normalTexture = new Texture2D { name = "normal" };
-        button.hoverTexture = new Texture2D { name = "hover" };
-        button.clickTexture = new Texture2D { name = "click" };
         ClickManager clicks = ProjectReferences.ClickManagerRef;
         Run("click Car_1");                            // the mouse off the buttons
 
@@ -185,17 +181,17 @@ public class DrivingTests : GameTest
         Assert.True(clicks.ButtonHovered());
         Assert.True(clicks.ButtonPressed());
         Assert.Null(clicks.GetClickedObjName());
-        Assert.Equal("click", Named("HUD_Brake").renderer.material.mainTexture.name);
+        Assert.Equal("HUD_Brake_Click", Named("HUD_Brake").renderer.material.mainTexture.name);
         Run("touch HUD_Brake Stationary");
         Assert.False(clicks.ButtonPressed());
-        Assert.Equal("hover", Named("HUD_Brake").renderer.material.mainTexture.name);
+        Assert.Equal("HUD_Brake_Hover", Named("HUD_Brake").renderer.material.mainTexture.name);
         Run("touch HUD_Brake Ended");
         Assert.Equal("HUD_Brake", clicks.GetClickedObjName());
         Assert.True(clicks.ButtonClicked());
         Run("frames 1");
         Assert.Null(clicks.GetClickedObjName());
         Assert.False(clicks.ButtonHovered());
-        Assert.Equal("normal", Named("HUD_Brake").renderer.material.mainTexture.name);
+        Assert.Equal("HUD_Brake_Normal", Named("HUD_Brake").renderer.material.mainTexture.name);
 
         Run("click HUD_Menu");
         Assert.Same(Named("HUD_Menu"), clicks.GetClickedGameObject());

@@ -1,3 +1,4 @@
+using System.Globalization;
 using Facebook;
 using UnityEngine;
 using Xunit;
@@ -11,6 +12,8 @@ public abstract class GameTest
 {
     protected GameTest()
     {
+        // The culture the host's Main sets, under which prices are formatted.
+        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         FB.Reset();
         SoundManager.soundOn = true;
         TimeManager.isPause = false;

@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 using System.Linq;
 using Facebook;
 using UnityEngine;
@@ -7,12 +6,6 @@ using Xunit;
 
 public class ScreenTests : GameTest
 {
-    // Prices are formatted under the culture the host's Main sets.
-    public ScreenTests()
-    {
-        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
-    }
-
     [Fact]
     public void J1_StartLoadsTheTitleScreenBehindTheCover()
     {

@@ -32,6 +32,10 @@ public static class Host
             {
                 Console.WriteLine("error: " + e.Message);
             }
+            if (Application.quitRequested)
+            {
+                break;   // a player build ends on Application.Quit
+            }
         }
     }
 

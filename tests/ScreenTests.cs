@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using Facebook;
 using UnityEngine;
@@ -138,10 +139,23 @@ public class ScreenTests : GameTest
         Assert.Null(GameObject.Find("ExitConfirmation(Clone)"));
         Assert.True(title.enabled);
 
-        Escape();
-        Run("frames 30");
-        Run("click Menu_Buy");
+        // Menu_Buy quits, and the example ends there: the show after it is not run.
+        TextReader stdin = Console.In;
+        TextWriter stdout = Console.Out;
+        StringWriter output = new StringWriter();
+        Console.SetIn(new StringReader("frames 150\npress Escape\nframes 1\nrelease Escape\nframes 30\nclick Menu_Buy\nshow TitleScreen(Clone)\n"));
+        Console.SetOut(output);
+        try
+        {
+            Host.Main();
+        }
+        finally
+        {
+            Console.SetIn(stdin);
+            Console.SetOut(stdout);
+        }
         Assert.True(Application.quitRequested);
+        Assert.EndsWith("QUIT" + Environment.NewLine, output.ToString());
     }
 
     [Fact]

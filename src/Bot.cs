@@ -123,6 +123,8 @@ public class Bot : MonoBehaviour {
 
     private void Brake()
     {
+        frontLeft.motorTorque = 0f;
+        frontRight.motorTorque = 0f;
         frontLeft.brakeTorque = 20;
         frontRight.brakeTorque = 20;
     }

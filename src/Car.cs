@@ -63,11 +63,11 @@ public class Car : MonoBehaviour
         {
             ProjectReferences.CameraManagerReference.height = height;
             ProjectReferences.CameraManagerReference.distance = distance;
-            ProjectReferences.CameraManagerReference.rotation = new Vector3(0f, 0f, 1f);
+            ProjectReferences.CameraManagerReference.rotation = new Vector3(0f, 0f, 0f);
             
             ProjectReferences.CameraManagerReference.reverseHeight = reverseHeight;
             ProjectReferences.CameraManagerReference.reverseDistance = reverseDistance;
-            ProjectReferences.CameraManagerReference.rotationReverse = new Vector3(0f, 0f, 1f);
+            ProjectReferences.CameraManagerReference.rotationReverse = new Vector3(0f, 0f, 0f);
 
             ProjectReferences.SaveManagerRef.SaveCarCamera(carLoaded, height, distance, 0f, reverseHeight, reverseDistance, 0f);
 

@@ -93,7 +93,7 @@ public class CustomTween : MonoBehaviour {
 		Hashtable customTweenParameters = new Hashtable();
 		//check if the path has only one element
 		if(customPath.Length == 1){
-			customTweenParameters.Add("position", customPath);	
+			customTweenParameters.Add("position", customPath[0]);	
 		}
 		else{
 			customTweenParameters.Add("path", customPath);				

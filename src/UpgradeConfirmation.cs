@@ -55,11 +55,11 @@ public class UpgradeConfirmation : MonoBehaviour {
 		
 			Destroy(GameObject.Find("Menu_Shop"));		
 			// Shown price is coins times 10000 formatted as currency under the current culture,
-			// with the part after the first '.' dropped.
-			GameObject.Find("Menu_Info").GetComponent<TextMesh>().text = "Buy car upgrade \nfor " + ( coins * 10000).ToString("C").Split('.')[0] + "?" ;
+			// with no decimals.
+			GameObject.Find("Menu_Info").GetComponent<TextMesh>().text = "Buy car upgrade \nfor " + ( coins * 10000).ToString("C0") + "?" ;
 		}else{
 			
-			GameObject.Find("Menu_Info").GetComponent<TextMesh>().text = "You need " + ( coins * 10000).ToString("C").Split('.')[0] + ".\n\nYou can buy more\n from shop\n or replay a level";
+			GameObject.Find("Menu_Info").GetComponent<TextMesh>().text = "You need " + ( coins * 10000).ToString("C0") + ".\n\nYou can buy more\n from shop\n or replay a level";
 			Destroy(GameObject.Find("Menu_Buy"));
 		}
 		
@@ -100,7 +100,7 @@ public class UpgradeConfirmation : MonoBehaviour {
 			Vector3 tempPoz = gameObject.transform.localPosition;
 				
 			ProjectReferences.CustomTweenRef.CustomTweenType("MoveTo", gameObject, 
-															tempPoz.x, tempPoz.y + 0.13f, tempPoz.z,
+															tempPoz.x, tempPoz.y + 1.3f, tempPoz.z,
 																0.5f,
 																iTween.EaseType.easeInExpo.ToString(),
 																true, "DestroyUpgradeConfirmation", 0, string.Empty);

@@ -43,7 +43,7 @@ public class UpgradesManager : MonoBehaviour {
 	}
 
 	public void UpdateCoinsText(){
-		GameObject.Find("Menu_Coins").GetComponent<TextMesh>().text = (totalCoins * 10000).ToString("C").Split('.')[0];
+		GameObject.Find("Menu_Coins").GetComponent<TextMesh>().text = (totalCoins * 10000).ToString("C0");
 	}
 
 	private string UpgradeKey(int upgrade){

@@ -88,8 +88,7 @@ public class iTween : MonoBehaviour {
 			Vector3 cur = Get();
 			Vector3[] given;
 			if (args["path"] is Vector3[]) given = (Vector3[])args["path"];
-			else if (args["position"] is Vector3[]) given = (Vector3[])args["position"];
-			else if (args["position"] is Vector3) given = new Vector3[] { (Vector3)args["position"] };
+			else if (args["position"] != null) given = new Vector3[] { (Vector3)args["position"] };
 			else {
 				Vector3 v = by ? Vector3.zero : cur;
 				if (args["x"] != null) v.x = Convert.ToSingle(args["x"]);

@@ -22,6 +22,15 @@ public abstract class GameTest
         Scene.Build();
     }
 
+    /// <summary>A culture that groups thousands with '.' and marks decimals with ','.</summary>
+    protected static void UsePeriodForThousands()
+    {
+        CultureInfo culture = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+        culture.NumberFormat.CurrencyGroupSeparator = ".";
+        culture.NumberFormat.CurrencyDecimalSeparator = ",";
+        CultureInfo.CurrentCulture = culture;
+    }
+
     protected static string Run(string command)
     {
         return Host.Run(command);

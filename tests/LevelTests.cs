@@ -98,6 +98,7 @@ public class LevelTests : GameTest
         Run("set Car_1 Transform position 20,0,-25");
         Run("frames 1");
         Assert.Equal(20, bot.frontLeft.brakeTorque);
+        Assert.Equal(0, bot.frontLeft.motorTorque);
         Run("send PoliceBot StartBot");
         Run("frames 1");
         Assert.Equal(-50, police.frontLeft.motorTorque);

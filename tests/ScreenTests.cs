@@ -181,15 +181,16 @@ public class ScreenTests : GameTest
     [Fact]
     public void J20_UpgradeIsBoughtThroughTheConfirmation()
     {
+        UsePeriodForThousands();
         PlayerPrefs.SetInt("Coins0", 3);
         PlayerPrefs.SetInt("Upgrade1_0", 1);
         StartGame();
         Run("send GameManager LoadInterface Upgrades");
         Run("frames 150");
-        Assert.Equal("¤30,000", Named("Menu_Coins").GetComponent<TextMesh>().text);
+        Assert.Equal("¤30.000", Named("Menu_Coins").GetComponent<TextMesh>().text);
         Run("click Coins_2");
         Run("frames 30");
-        Assert.Equal("Buy car upgrade \nfor ¤20,000?", Named("Menu_Info").GetComponent<TextMesh>().text);
+        Assert.Equal("Buy car upgrade \nfor ¤20.000?", Named("Menu_Info").GetComponent<TextMesh>().text);
         Run("click Menu_Back");
         Run("frames 30");
         Assert.Null(GameObject.Find("UpgradeConfirmation(Clone)"));
@@ -202,7 +203,7 @@ public class ScreenTests : GameTest
         Assert.Null(GameObject.Find("Coins_2"));
         Assert.Equal(1, PlayerPrefs.GetInt("Coins0"));
         Assert.Equal(1, PlayerPrefs.GetInt("Upgrade2_0"));
-        Assert.Equal("¤10,000", Named("Menu_Coins").GetComponent<TextMesh>().text);
+        Assert.Equal("¤10.000", Named("Menu_Coins").GetComponent<TextMesh>().text);
 
         // too few coins for the next: Shop opens the share pop-up instead
         Run("click Coins_3");
@@ -255,6 +256,10 @@ public class ScreenTests : GameTest
         Assert.True(box.transform.localScale == new Vector3(2, 3, 4));
         // the callback went to GameManager, which closed the pop-up
         Assert.Null(GameObject.Find("FacebookNotAvailable(Clone)"));
+        // a path of one point moves straight to it
+        ProjectReferences.CustomTweenRef.CustomMoveTo(new Vector3[] { new Vector3(1, 2, 3) }, box, 0.1f);
+        Run("frames 6");
+        Assert.True(box.transform.position == new Vector3(1, 2, 3));
 
         SoundManager sound = ProjectReferences.SoundManagerRef;
         sound.stopFxSounds();
@@ -276,8 +281,14 @@ public class ScreenTests : GameTest
     [InlineData(5, false, "You need \nupgrade 1 first", false, false)]
     [InlineData(2, true, "Buy car upgrade \nfor ¤20,000?", true, false)]
     [InlineData(1, true, "You need ¤20,000.\n\nYou can buy more\n from shop\n or replay a level", false, true)]
-    public void UpgradeNeedsThePreviousOneThenEnoughCoins(int coins, bool firstBought, string info, bool buy, bool shop)
+    [InlineData(1, true, "You need ¤20.000.\n\nYou can buy more\n from shop\n or replay a level", false, true, true)]
+    public void UpgradeNeedsThePreviousOneThenEnoughCoins(int coins, bool firstBought, string info, bool buy, bool shop,
+        bool periodForThousands = false)
     {
+        if (periodForThousands)
+        {
+            UsePeriodForThousands();
+        }
         PlayerPrefs.SetInt("Coins0", coins);
         if (firstBought)
         {

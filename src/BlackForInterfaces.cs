@@ -27,7 +27,7 @@ public class BlackForInterfaces : MonoBehaviour {
 		if(ProjectReferences.currentLoadedInterface){
 			// The loading text stays hidden when leaving the Upgrades or TestDrive screens; the
 			// name check depends on the "(Clone)" suffix Unity gives instantiated objects.
-			if(ProjectReferences.currentLoadedInterface.name.ToString() != "Upgrades(Clone)" && ProjectReferences.currentLoadedInterface.name.ToString() != "TestDrive(Clone)"){
+			if(ProjectReferences.currentLoadedInterface.name != "Upgrades(Clone)" && ProjectReferences.currentLoadedInterface.name != "TestDrive(Clone)"){
 			Debug.Log("AAAAAAAAAAAAAAAAAAAAAAAAAAAAAAA" + ProjectReferences.currentLoadedInterface);
 			ProjectReferences.LoadingTextRef.SetActive(true);
 			}
@@ -42,7 +42,7 @@ public class BlackForInterfaces : MonoBehaviour {
 	/// other side.
 	/// </summary>
 	public void ReadyForLoading1(){
-		Destroy(GameObject.Find("BlackForGame(Clone)") as GameObject);
+		Destroy(GameObject.Find("BlackForGame(Clone)"));
 		gameObject.transform.localEulerAngles = new Vector3(0,180,180);
 		gameObject.transform.position = new Vector3(-2.6f,0f,-4.2f);
 		ProjectReferences.AssetsloaderReference.BeginLoadinInterfaceProcess();

@@ -184,7 +184,7 @@ public class CameraManager : MonoBehaviour
         returnToCar = true;
         lookAtObject = false;
         // Relies on exactly one "FrontCameraPoint" in the scene being the player's car.
-        watchPointForward = (GameObject.Find("FrontCameraPoint") as GameObject).transform;
+        watchPointForward = GameObject.Find("FrontCameraPoint").transform;
     }
 
 }

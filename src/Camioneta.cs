@@ -24,7 +24,7 @@ public class Camioneta : Car
     // Use this for initialization
     void Start ()
     {
-        stopLightsRef = GameObject.Find("StopLights") as GameObject;
+        stopLightsRef = GameObject.Find("StopLights");
         SetProperties(_maxPower, _brakepower, _maxWheelRotation, _centerOfMassAdjustment);
         SetCameraProperties(_distance, _height, _damping, _reverseDistance, _reverseHeight);
     }

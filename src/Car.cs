@@ -86,7 +86,7 @@ public class Car : MonoBehaviour
 
     public virtual void Update()
     {
-        if ((bool)ProjectReferences.SoundManagerRef.engineAudioSource && SoundManager.soundOn)
+        if (ProjectReferences.SoundManagerRef.engineAudioSource && SoundManager.soundOn)
         {
             // Volume and pitch rise with absolute rpm, e.g. 92 rpm gives volume 0.7 and 115 rpm
             // pitch 1.1.

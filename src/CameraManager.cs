@@ -138,10 +138,9 @@ public class CameraManager : MonoBehaviour
         Ray ray = new Ray(rayCastOrigin.position, transform.position - rayCastOrigin.position);
         float distance = Vector3.Distance(rayCastOrigin.position, transform.position);
         RaycastHit hitInfo;
-        int layerMask = 0;
         // Layer 9 only: geometry between the car and camera pulls the camera to the hit point so
         // it is not hidden.
-        layerMask = 1 << 9;
+        int layerMask = 1 << 9;
 
 
         if (Physics.Raycast(ray, out hitInfo, distance, layerMask))

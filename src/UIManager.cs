@@ -427,8 +427,7 @@ public class UIManager : MonoBehaviour
 																	
 			SpriteRenderer t = GameObject.Find("HUD_Avatar").renderer as SpriteRenderer;
 			// Loads the avatar sprite by profile index; a missing resource leaves the sprite null.
-			Sprite temp = Resources.Load<Sprite>("Avatars/Avatar_" + ProjectReferences.currentProfile);
-			t.sprite = temp;
+			t.sprite = Resources.Load<Sprite>("Avatars/Avatar_" + ProjectReferences.currentProfile);
 																	
 		}
 		

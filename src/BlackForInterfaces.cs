@@ -18,7 +18,7 @@ public class BlackForInterfaces : MonoBehaviour {
 		// Loading starts one frame after the tween callback, from Update, rather than inside the
 		// tween's own callback.
 		if(readyForLoading){
-			ReadyForLoading1();
+			StartLoadingInterface();
 			readyForLoading = false;
 		}
 	}
@@ -41,7 +41,7 @@ public class BlackForInterfaces : MonoBehaviour {
 	/// Flips the cover and moves it to the opposite x so the next MoveTo to +2.6 slides it out the
 	/// other side.
 	/// </summary>
-	public void ReadyForLoading1(){
+	public void StartLoadingInterface(){
 		Destroy(GameObject.Find("BlackForGame(Clone)"));
 		gameObject.transform.localEulerAngles = new Vector3(0,180,180);
 		gameObject.transform.position = new Vector3(-2.6f,0f,-4.2f);

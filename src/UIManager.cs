@@ -253,10 +253,10 @@ public class UIManager : MonoBehaviour
 						HideInterface();
 						ProjectReferences.BlockerManagerReference.DeactivateAllAssetsBlocker();
 						menuPanelIsActive = true;
-						GameObject prefabSetCameraPanel = Instantiate(Resources.Load("Interfaces/InGameMenu")) as GameObject;
-						prefabSetCameraPanel.transform.parent = ProjectReferences.MainCameraRef.transform;
-						prefabSetCameraPanel.transform.localPosition = new Vector3(0,0,1.2f);
-						prefabSetCameraPanel.transform.localEulerAngles = new Vector3(0, 180, 0);
+						GameObject prefabInGameMenu = Instantiate(Resources.Load("Interfaces/InGameMenu")) as GameObject;
+						prefabInGameMenu.transform.parent = ProjectReferences.MainCameraRef.transform;
+						prefabInGameMenu.transform.localPosition = new Vector3(0,0,1.2f);
+						prefabInGameMenu.transform.localEulerAngles = new Vector3(0, 180, 0);
 					}
 				}
 	 		}
@@ -425,9 +425,9 @@ public class UIManager : MonoBehaviour
 																	true, "OnCompleteTween", 0, String.Empty);
 																	
 																	
-			SpriteRenderer t = GameObject.Find("HUD_Avatar").renderer as SpriteRenderer;
+			SpriteRenderer avatar = GameObject.Find("HUD_Avatar").renderer as SpriteRenderer;
 			// Loads the avatar sprite by profile index; a missing resource leaves the sprite null.
-			t.sprite = Resources.Load<Sprite>("Avatars/Avatar_" + ProjectReferences.currentProfile);
+			avatar.sprite = Resources.Load<Sprite>("Avatars/Avatar_" + ProjectReferences.currentProfile);
 																	
 		}
 		
